@@ -18,7 +18,7 @@ public class GameRater : MonoBehaviour
 		// forced ad in single mode comes only on the first remind.
 		if (option.Equals("Remind"))
 		{
-			if ( MenuController.gameMode == MenuController.GameMode.single )
+			if ( MenuController.gameMode == MenuController.GameModes.normalMode )
 			{
 				if(PlayerPrefs.GetInt("RaterShowed",0) == 0)
 				{

@@ -30,6 +30,7 @@ namespace UnityEngine
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static string pendingScene;
 		static AsyncOperation pendingOperation;
+		static int loadFrames;
 		static Dictionary<int, Vector2?> fingers = new Dictionary<int, Vector2?>();
 		static Dictionary<int, Vector2> down = new Dictionary<int, Vector2>();
 
@@ -53,9 +54,11 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { scenes[name.ToLowerInvariant()] = new KeyValuePair<string, Action>(name, build); }
 
-		internal static AsyncOperation RequestLoad(string name)
+		// A load happens at the next frame; an asynchronous one takes a second of loading first.
+		internal static AsyncOperation RequestLoad(string name, bool async)
 		{
 			pendingScene = name;
+			loadFrames = async ? 60 : 0;
 			pendingOperation = new AsyncOperation();
 			return pendingOperation;
 		}
@@ -73,7 +76,7 @@ namespace UnityEngine
 
 		public static void Step()
 		{
-			if (pendingScene != null) LoadScene();
+			if (pendingScene != null && loadFrames-- <= 0) LoadScene();
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.unscaledTime += FrameTime;

@@ -128,9 +128,9 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>() where T : class { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
-		public void SendMessage(string methodName, object value = null)
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			bool received = false;
+			bool received = options == SendMessageOptions.DontRequireReceiver;
 			foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToArray())
 			{
 				MethodInfo m = EngineHost.Method(mb.GetType(), methodName);
@@ -145,6 +145,8 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineHost.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Component : Object
 	{

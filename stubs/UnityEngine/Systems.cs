@@ -284,8 +284,8 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string loadedLevelName = "";
 
-		public static void LoadLevel(string name) { EngineHost.RequestLoad(name); }
-		public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.RequestLoad(name); }
+		public static void LoadLevel(string name) { EngineHost.RequestLoad(name, false); }
+		public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.RequestLoad(name, true); }
 		public static void Quit() { Debug.Log("Application.Quit"); EngineHost.quitRequested = true; }
 
 		internal static void Reset()

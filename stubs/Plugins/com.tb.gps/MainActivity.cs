@@ -64,6 +64,7 @@ namespace com.tb.gps
 
 		public static void _showLeaderboards()
 		{
+			Debug.Log("[Play Games stand-in] showing the leaderboards");
 			foreach (var board in boards)
 				Debug.Log("[Play Games stand-in] leaderboard " + board.Key + ": " + string.Join(", ", board.Value.OrderByDescending(r => r.Value).Select(r => r.Key + " " + r.Value)));
 		}

@@ -1,0 +1,16 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static void Main()
+	{
+		using (StreamWriter log = new StreamWriter("Player.log") { AutoFlush = true })
+		{
+			EngineHost.Reset();
+			Debug.writer = log;
+			Shell.Run(Console.In, Console.Out);
+		}
+	}
+}

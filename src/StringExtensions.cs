@@ -30,11 +30,10 @@ public static class StringExtensions
 		StringBuilder sb = new StringBuilder(stringToFit);
 
 		int start = 0;
-		int end = sb.Length;
 
 		// Each pass moves start forward to a break point, until the text after start fits in
 		// fitLength.
-		while (end - start > fitLength)
+		while (sb.Length - start > fitLength)
 		{
 			// Prevent loop repetition.
 			bool foundSpace = false;
@@ -71,9 +70,8 @@ public static class StringExtensions
 			// Since we found a space, we continue to our new starting position.
 			if (foundSpace)
 			{
-				// Starting at the break itself means the next search window begins at the newly
-				// inserted newline.
-				start = spaceIndex;
+				// The next line starts just after the break.
+				start = spaceIndex + 1;
 			}
 			else
 				// If we could not found any space in this word, split it abruptly.
@@ -81,8 +79,8 @@ public static class StringExtensions
 				// Insert '-' and \n at position.
 				sb.Insert(start + fitLength - 1, "-\n");
 
-				// Move the position.
-				start += fitLength;
+				// Move the position past the inserted "-\n".
+				start += fitLength + 1;
 			}
 		}
 

@@ -87,10 +87,10 @@ public class Wave : MonoBehaviour
 			}
 		}
 
-		// Compares the raw roll to the slot index, not the chosen index.
+		// Keeps the chosen type while it has bugs left; otherwise the scan below starts after it.
 		for (int i = 0; i < bugCount.Length; ++i)
 		{
-			if (num == i)
+			if (index == i)
 			{
 				if (addedBugCount[i] < bugCount[i])
 				{

@@ -142,14 +142,16 @@ namespace UnityEngine
 
 		static MonoBehaviour[] Behaviours() { return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray(); }
 
-		internal static MethodInfo Method(Type type, string name)
+		// The method of that name, public or not, with no parameter (or else one) when arguments is 0.
+		internal static MethodInfo Method(Type type, string name, int arguments = 0)
 		{
-			string key = type.FullName + "." + name;
+			string key = type.FullName + "." + name + "/" + arguments;
 			MethodInfo m;
 			if (methods.TryGetValue(key, out m)) return m;
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 			for (Type t = type; t != null && m == null; t = t.BaseType)
-				m = t.GetMethods(flags).FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
+				m = t.GetMethods(flags).Where(x => x.Name == name && x.GetParameters().Length <= 1)
+					.OrderBy(x => x.GetParameters().Length != arguments).FirstOrDefault();
 			return methods[key] = m;
 		}
 

@@ -133,7 +133,7 @@ namespace UnityEngine
 			bool received = options == SendMessageOptions.DontRequireReceiver;
 			foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToArray())
 			{
-				MethodInfo m = EngineHost.Method(mb.GetType(), methodName);
+				MethodInfo m = EngineHost.Method(mb.GetType(), methodName, value == null ? 0 : 1);
 				if (m == null) continue;
 				received = true;
 				m.Invoke(mb, m.GetParameters().Length == 0 ? null : new object[] { value });

@@ -77,10 +77,6 @@ public static class Shell
 			case "answer":
 				com.zemariamm.appirater.AppiraterBase.Answer(a[1]);
 				break;
-			case "dump":
-				foreach (GameObject e in GameObject.FindGameObjectsWithTag("Enemy")) output.WriteLine(e.name + " " + e.transform.position + " hp " + e.GetComponentInChildren<Status>().Hp);
-				output.WriteLine("player " + GameObject.FindGameObjectWithTag("Player").transform.eulerAngles + " hp " + GameObject.FindGameObjectWithTag("Player").GetComponent<Status>().Hp);
-				return;
 			case "show":
 				Show(output);
 				return;

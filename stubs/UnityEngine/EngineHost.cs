@@ -166,7 +166,7 @@ namespace UnityEngine
 		internal static void Awake(Component c)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null || mb.awoken) return;
+			if ((object)mb == null || mb.awoken) return;
 			mb.awoken = true;
 			CallMethod(mb, "Awake");
 		}
@@ -230,7 +230,7 @@ namespace UnityEngine
 		{
 			if (obj.destroyed) return;
 			Component component = obj as Component;
-			if (component != null)
+			if ((object)component != null)
 			{
 				component.gameObject.components.Remove(component);
 				Dispose(component);
@@ -248,9 +248,9 @@ namespace UnityEngine
 
 		static void Dispose(Component c)
 		{
-			c.destroyed = true;
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null && mb.awoken) CallMethod(mb, "OnDestroy");
+			if ((object)mb != null && mb.awoken) CallMethod(mb, "OnDestroy");
+			c.destroyed = true;
 		}
 
 		/// <summary>
@@ -318,7 +318,7 @@ namespace UnityEngine
 			result = value;
 			if (value == null || value is string || value.GetType().IsValueType) return true;
 			Object o = value as Object;
-			if (o != null)
+			if ((object)o != null)
 			{
 				Object mapped;
 				if (map.TryGetValue(o, out mapped)) result = mapped;

@@ -11,10 +11,17 @@ public static class Shell
 {
 	const int settleFrames = 10;
 
-	public static void Run(TextReader input, TextWriter output)
+	/// <summary>Registers the scenes and plays the first frame of the boot scene.</summary>
+	public static void Start()
 	{
 		Scenes.Register();
 		Application.LoadLevel("Boot");
+		EngineHost.Step();
+	}
+
+	public static void Run(TextReader input, TextWriter output)
+	{
+		Start();
 		string line;
 		while (!EngineHost.quitRequested && (line = input.ReadLine()) != null)
 			Execute(line, output);

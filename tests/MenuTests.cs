@@ -195,17 +195,20 @@ public class MenuTests
 	{
 		Play.Fresh();
 		Play.Do("net off", "wait 10");
-		Assert.Equal(0, AdMobAndroid.interstitialsShown);
+		Assert.Equal(1, AdMobAndroid.interstitialsShown);
 		Assert.Contains("Interstitial receive failed", Play.Log.ToString());
-		Play.Do("net on", "wait 21");
+		Assert.False(AdMobUniversal.IsInterstitialReady());
+		Play.Do("net on", "wait 15");
+		Assert.False(AdMobUniversal.IsInterstitialReady());
+		Play.Do("wait 10");
 		Assert.Contains("request interstitial ca-app-pub-XXXXXXXXXXXXXXXX/GAME_INTERSTITIAL_ID", Play.Log.ToString());
 		Assert.True(AdMobUniversal.IsInterstitialReady());
 		AdManager.instance.ShowInGameAd();
 		Play.Do("wait 1");
-		Assert.Equal(0, AdMobAndroid.interstitialsShown);
+		Assert.Equal(1, AdMobAndroid.interstitialsShown);
 		AdManager.instance.ShowInGameAd();
 		Play.Do("wait 1");
-		Assert.Equal(1, AdMobAndroid.interstitialsShown);
+		Assert.Equal(2, AdMobAndroid.interstitialsShown);
 		Assert.True(AdMobUniversal.IsInterstitialReady());
 	}
 }

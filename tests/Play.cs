@@ -31,8 +31,7 @@ public static class Play
 			if (pref.value is int) PlayerPrefs.SetInt(pref.key, (int)pref.value);
 			else PlayerPrefs.SetString(pref.key, (string)pref.value);
 		}
-		Scenes.Register();
-		Application.LoadLevel("Boot");
+		Shell.Start();
 	}
 
 	static IEnumerable<FieldInfo> Statics()

@@ -58,6 +58,12 @@ public static class Scenes
 		return go;
 	}
 
+	static GameObject Float(GameObject go, UIFloatingElement.UIFloatSide side)
+	{
+		go.AddComponent<UIFloatingElement>().side = side;
+		return go;
+	}
+
 	static Camera Camera(string name, float y, bool orthographic = true)
 	{
 		Camera cam = Obj(name, null, 0, y, -10).AddComponent<Camera>();
@@ -127,11 +133,16 @@ public static class Scenes
 		mc.menuSound = Clip("click");
 
 		mc.mainMenu = Obj("MainPanel", menu);
+		Autosize header = Shape("HeaderBar", mc.mainMenu, 0, 4).AddComponent<Autosize>();
+		header.camera = cam;
+		header.margin = 40;
 		Button("Play", mc.mainMenu, menu, "MainMenuPlay", 0, 1);
 		Button("Settings", mc.mainMenu, menu, "OpenSettings", 0, -0.5f);
 		Button("Leaderboards", mc.mainMenu, menu, "OpenLeaderboards", 0, -2);
 
 		mc.Exitpop = Obj("ExitPopup", menu, 0, 0, -1, false);
+		mc.Exitpop.AddComponent<CenterWidget>();
+		mc.Exitpop.AddComponent<PopUpController>().panes = new[] { Shape("ExitPaneLeft", mc.Exitpop, -4), Shape("ExitPaneMiddle", mc.Exitpop), Shape("ExitPaneRight", mc.Exitpop, 4) };
 		Text("ExitText", mc.Exitpop, "Do you really want to exit?", 0, 1);
 		Button("Exit", mc.Exitpop, menu, "Exit", -2, -1);
 		Button("Cancel", mc.Exitpop, menu, "ExitWindowClose", 2, -1);
@@ -329,11 +340,14 @@ public static class Scenes
 		GameUI gameUI = gameUIObject.AddComponent<GameUI>();
 		gameUI.menuSound = Clip("click");
 		gameUI.Score = Text("Score", ui, "", -7, 4.5f);
+		Float(gameUI.Score.gameObject, UIFloatingElement.UIFloatSide.Left);
 		gameUI.Wave = Text("Wave", ui, "", 0, 4.5f);
 		gameUI.Insects = Text("Bugs", ui, "", 7, 4.5f);
-		gameUI.pausebutton = Button("Pause", ui, gameUIObject, "PauseGame", -8, 3.5f);
+		Float(gameUI.Insects.gameObject, UIFloatingElement.UIFloatSide.Right);
+		gameUI.pausebutton = Float(Button("Pause", ui, gameUIObject, "PauseGame", -8, 3.5f), UIFloatingElement.UIFloatSide.Left);
 		gameUI.pausebutton.SetActive(tutorial);
 		gameUI.Manup = Obj("PausePanel", ui, 0, 0, -1, false);
+		gameUI.Manup.AddComponent<CenterWidget>();
 		Text("PausedText", gameUI.Manup, "PAUSED", 0, 1);
 		Button("Resume", gameUI.Manup, gameUIObject, "Resume", -2, -1);
 		Button("Quit", gameUI.Manup, gameUIObject, "Quit", 2, -1);
@@ -350,7 +364,7 @@ public static class Scenes
 		shooter.grenadeClip = Clip("grenade");
 		shooter.grenadeReadyText = Text("GrenadeReady", ui, "GRENADE READY", 7, -4.5f).gameObject;
 		shooter.grenadeText = Text("GrenadeTimer", ui, "", 7, -4.5f, false);
-		GameObject grenade = Shape("Grenade", ui, 7, -3.5f);
+		GameObject grenade = Float(Shape("Grenade", ui, 7, -3.5f), UIFloatingElement.UIFloatSide.Right);
 		grenade.layer = 5;
 		grenade.AddComponent<BoxCollider>();
 		GrenadeButton grenadeButton = grenade.AddComponent<GrenadeButton>();
@@ -367,7 +381,7 @@ public static class Scenes
 		Bars("ArmorBar", ui, status, BarController.BarType.armorBar, 3f);
 
 		Navigator radar = player.AddComponent<Navigator>();
-		GameObject navi = Obj("Navi", ui, -7, -3);
+		GameObject navi = Float(Obj("Navi", ui, -7, -3), UIFloatingElement.UIFloatSide.Left);
 		radar.Map = Shape("RadarMap", navi);
 		radar.Point = Shape("Point", prefabs, 0, 0, 0.1f);
 

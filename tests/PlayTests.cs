@@ -174,10 +174,12 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void PauseResumeBackKeyAndQuitToTheWeaponPanel()
+	public void PauseResumeBackKeyAndQuitToTheWeaponPanelWithAnAdEverySecondQuit()
 	{
-		Play.Fresh(("Tutorial", 1), ("Intro", 1));
+		Play.Fresh(("Tutorial", 1), ("Intro", 1), ("Rate", 5));
 		Play.ToLevel();
+		AdManager.instance.ShowInterstitialAfterDelay();
+		Assert.Equal(1, AdMobAndroid.interstitialsShown);
 		Play.Do("tap Pause");
 		Assert.Contains("PausedText", Play.Screen());
 		Assert.Equal(0, Time.timeScale);
@@ -190,6 +192,9 @@ public class PlayTests
 		string screen = Play.Screen();
 		Assert.StartsWith("== MainMenu", screen);
 		Assert.Contains("[WeaponII]", screen);
+		Assert.Equal(1, AdMobAndroid.interstitialsShown);
+		Play.Do("tap Next", "tap Next", "tap Next", "tap Play", "wait 5", "tap Pause", "tap Quit");
+		Assert.Equal(2, AdMobAndroid.interstitialsShown);
 	}
 
 	[Fact]

@@ -304,7 +304,7 @@ namespace UnityEngine
 			for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
 					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) && t.Assembly != engine) continue;
 					object value;
 					if (Copy(f.GetValue(source), map, out value)) f.SetValue(copy, value);
@@ -337,7 +337,7 @@ namespace UnityEngine
 				result = c;
 				return true;
 			}
-			if (!value.GetType().IsSerializable || value is Delegate) return false;
+			if (!value.GetType().IsDefined(typeof(SerializableAttribute), false) || value is Delegate) return false;
 			result = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
 			return true;
 		}

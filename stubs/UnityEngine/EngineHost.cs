@@ -43,7 +43,7 @@ namespace UnityEngine
 			objects.Clear(); invokes.Clear(); coroutines.Clear(); scenes.Clear(); doomed.Clear();
 			fingers.Clear(); down.Clear();
 			pendingScene = null; pendingOperation = null; quitRequested = false; frameCount = 0;
-			Time.time = 0; Time.unscaledTime = 0; Time.deltaTime = 0; Time.timeScale = 1;
+			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
 			Input.Clear();
 			PlayerPrefs.prefs.Clear();
 			Application.Reset();
@@ -79,7 +79,6 @@ namespace UnityEngine
 			if (pendingScene != null && loadFrames-- <= 0) LoadScene();
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += FrameTime;
 			UpdateTouches();
 
 			foreach (MonoBehaviour mb in Behaviours())

@@ -239,7 +239,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledTime, timeScale = 1;
+		public static float time, deltaTime, timeScale = 1;
 		public static float unscaledDeltaTime { get { return EngineHost.FrameTime; } }
 	}
 

@@ -10,6 +10,7 @@ public static class Program
 		{
 			EngineHost.Reset();
 			Debug.writer = log;
+			PlayerPrefs.KeepIn("PlayerPrefs.txt");
 			Shell.Run(Console.In, Console.Out);
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using com.tb.gps;
 using com.zemariamm.appirater;
@@ -104,13 +105,38 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void SavedProgressSurvivesARestart()
+	{
+		string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+		try
+		{
+			Play.Fresh(file, ("Tutorial", 1), ("Intro", 1));
+			Play.Do("wait 4", "tap Settings", "tap Aim1", "drag MusicKnob -72", "key Escape");
+			Play.Do("tap Play", "tap Next", "tap Next", "tap Next", "tap Play", "wait 5", "hold 1100 360 12", "tap Continue", "hold 1100 360 12");
+			Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+
+			Play.Fresh(file);
+			Play.Do("wait 4");
+			Assert.Equal(0.25f, NoDestroyControl.audioSource.volume, 2);
+			Play.Do("tap Settings");
+			Assert.Contains("Aim1Mark: SELECTED", Play.Screen());
+			Play.Do("key Escape", "tap Play", "tap Next", "tap Next");
+			Assert.Contains("[Survival]", Play.Screen());
+			Play.Do("tap Next");
+			Assert.Contains("[Level2]", Play.Screen());
+			Assert.DoesNotContain("[Level3]", Play.Screen());
+		}
+		finally { File.Delete(file); }
+	}
+
+	[Fact]
 	public void PurchasesAreUnpaidUnlessTheStorePays()
 	{
 		Play.Fresh(("Tutorial", 1), ("Intro", 1));
 		Play.Do("wait 4", "tap Play");
 		Assert.Contains("WeaponIIIPrice: $1.99", Play.Screen());
 		Play.Do("tap WeaponIII");
-		Assert.Contains("Purchase failed: com.zensazo_entertainment.deathfromspace.weapon", Play.Log.ToString());
+		Assert.Contains("Purchase failed: " + ShopManager.WeaponSlotIII.Id, Play.Log.ToString());
 		Assert.Equal(0, PlayerPrefs.GetInt("Gun"));
 
 		Unibiller.pays = true;

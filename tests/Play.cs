@@ -18,7 +18,10 @@ public static class Play
 	static List<KeyValuePair<FieldInfo, object>> snapshot;
 	public static StringWriter Log;
 
-	public static void Fresh(params (string key, object value)[] savedPrefs)
+	public static void Fresh(params (string key, object value)[] savedPrefs) { Fresh(null, savedPrefs); }
+
+	/// <summary>A start as the example's own, the preferences kept in prefsFile when it is named.</summary>
+	public static void Fresh(string prefsFile, params (string key, object value)[] savedPrefs)
 	{
 		if (snapshot == null)
 			snapshot = Statics().Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToList();
@@ -26,6 +29,7 @@ public static class Play
 			pair.Key.SetValue(null, Copy(pair.Value));
 		EngineHost.Reset();
 		Debug.writer = Log = new StringWriter();
+		if (prefsFile != null) PlayerPrefs.KeepIn(prefsFile);
 		foreach (var pref in savedPrefs)
 		{
 			if (pref.value is int) PlayerPrefs.SetInt(pref.key, (int)pref.value);

@@ -45,7 +45,7 @@ namespace UnityEngine
 			pendingScene = null; pendingOperation = null; quitRequested = false; frameCount = 0;
 			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
 			Input.Clear();
-			PlayerPrefs.prefs.Clear();
+			PlayerPrefs.prefs.Clear(); PlayerPrefs.file = null;
 			Application.Reset();
 			Screen.width = 1280; Screen.height = 720; Screen.dpi = 0;
 			GUI.color = Color.white;

@@ -2,6 +2,7 @@
 // input, time, screen, application, saved preferences, logging and the Java bridge.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -299,13 +300,35 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		internal static Dictionary<string, object> prefs = new Dictionary<string, object>();
+		internal static string file;
 		static T Get<T>(string key, T defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
 		public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-		public static void SetInt(string key, int value) { prefs[key] = value; }
-		public static void SetFloat(string key, float value) { prefs[key] = value; }
-		public static void SetString(string key, string value) { prefs[key] = value; }
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static void SetFloat(string key, float value) { Set(key, value); }
+		public static void SetString(string key, string value) { Set(key, value); }
+
+		/// <summary>
+		/// The host keeps the preferences in a file: read now, written whenever a value is set, a line
+		/// "key TAB type TAB value" each.
+		/// </summary>
+		public static void KeepIn(string path)
+		{
+			file = path;
+			if (!File.Exists(path)) return;
+			foreach (string[] line in File.ReadAllLines(path).Select(l => l.Split(new[] { '\t' }, 3)))
+				prefs[line[0]] = line[1] == "int" ? int.Parse(line[2], CultureInfo.InvariantCulture)
+					: line[1] == "float" ? float.Parse(line[2], CultureInfo.InvariantCulture) : (object)line[2];
+		}
+
+		static void Set(string key, object value)
+		{
+			prefs[key] = value;
+			if (file != null)
+				File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : p.Value is float ? "float" : "string")
+					+ "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
+		}
 	}
 
 	public static class Debug

@@ -112,7 +112,8 @@ public class MenuTests
 		{
 			Play.Fresh(file, ("Tutorial", 1), ("Intro", 1));
 			Play.Do("wait 4", "tap Settings", "tap Aim1", "drag MusicKnob -72", "key Escape");
-			Play.Do("tap Play", "tap Next", "tap Next", "tap Next", "tap Play", "wait 5", "hold 1100 360 12", "tap Continue", "hold 1100 360 12");
+			Play.ToLevel();
+			Play.Do("hold 1100 360 12", "tap Continue", "hold 1100 360 12");
 			Assert.Equal(2, PlayerPrefs.GetInt("Level"));
 
 			Play.Fresh(file);

@@ -96,7 +96,7 @@ public class AppRater : MonoBehaviour
 		{
 			GameObject.FindObjectOfType<MenuController>().lockObject.SetActive(false);
 		}
-		// Unsubscribing keeps the handler added in Show to one run per showing.
+		// Unsubscribing (here and in Back) keeps the handler added in Show to one run per showing.
 		Global.Back -= Leater;
 		Back();
 	}
@@ -104,6 +104,7 @@ public class AppRater : MonoBehaviour
 	private void Back()
 	{	
 		Debug.Log("appback");
+		Global.Back -= Leater;
 		gameObject.SetActive(false);
 		// Closing always restores normal time scale.
 		Time.timeScale = 1;

@@ -9,6 +9,7 @@ public class Bullet : MonoBehaviour
 	public string[] HitTagLists;
 	public int LifeTime = 3;
 	public int Raylength = 100;
+	bool hitted;
 
 	void HitTarget(Collider collision)
 	{
@@ -28,8 +29,7 @@ public class Bullet : MonoBehaviour
 
 	void Update () 
 	{
-		// Casts every frame with no record of earlier hits, so a target stays hit on each frame
-		// until the bullet is destroyed.
+		// Casts every frame until the first hit; a bullet hits once.
 		RayShoot();
 		if (rigidbody)
 		{
@@ -62,10 +62,11 @@ public class Bullet : MonoBehaviour
 	{
 		RaycastHit hit;
 
-		if (Physics.Raycast(transform.position, transform.forward, out hit, Raylength))
+		if (!hitted && Physics.Raycast(transform.position, transform.forward, out hit, Raylength))
 		{
 			if(hit.collider){
 				if(hit.collider.tag != gameObject.tag){
+					hitted = true;
 					ParticleHitted(hit);
 					HitTarget(hit.collider);
 					

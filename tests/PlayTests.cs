@@ -69,6 +69,11 @@ public class PlayTests
 		Play.Fresh(("Tutorial", 1), ("Intro", 1));
 		Play.ToLevel();
 		Assert.Contains("Wave: 1 / 2", Play.Screen());
+		Status bug = EnemyList.points.First(p => p != null).GetComponentInChildren<Status>();
+		bug.RootBody.transform.position = new Vector3(0, 0, 10);
+		bug.Hp = bug.HpMaxCurrent = 300;
+		Play.Do("hold 1100 360 0.1", "wait 1");
+		Assert.Equal(200, bug.Hp);
 		ClearWave();
 		string screen = Play.Screen();
 		Assert.Contains("WaveCleared: WAVE CLEARED", screen);

@@ -40,6 +40,7 @@ public class RulesTests
 		rater.SendMessage("YesRate");
 		Play.Do("wait 0.1");
 		Assert.True(wentToRate);
+		Assert.Null(Global.Back);
 		Assert.Equal(1, PlayerPrefs.GetInt("rated"));
 		Assert.Equal("FinalScore", Application.loadedLevelName);
 

@@ -61,11 +61,10 @@ public class Loader : MonoBehaviour
     {
         Debug.Log("[Loader] Waiting for interstitial");
         float timeout = adLoadTimeout;
-        // The inner loop always burns the whole timeout, so this waits the full 5 seconds even if
-        // the ad becomes ready earlier.
+        // Waits until the ad is ready, at most 5 seconds.
         while (!AdMobUniversal.IsInterstitialReady() && timeout > 0f)
         {
-            while(timeout > 0f)
+            while(timeout > 0f && !AdMobUniversal.IsInterstitialReady())
             {
                 timeout -= Time.deltaTime;
                 yield return null;

@@ -140,12 +140,9 @@ public class MainBasic : MonoBehaviour {
 	///</summary>
 	private void OnVideoFinished(bool ad_was_shown) {
 		Debug.Log("[ADCOLONY] On Video Finished, and Ad was shown: " + ad_was_shown);
-		// Time resumes whether or not the ad played. The lock is hidden here only when no ad was
-		// shown.
+		// Time resumes and the lock is hidden whether or not the ad played.
 		Resume();
-		if(!ad_was_shown){
-			ToggleLock(false);
-		}
+		ToggleLock(false);
 	}
 	
 	///<summary>

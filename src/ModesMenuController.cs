@@ -19,6 +19,7 @@ public class ModesMenuController : MonoBehaviour {
 	void Start ()
 	{
 	    LockSurvival(PlayerPrefs.GetInt("Level", 1) <= 4);
+	    ChangeAppearance();
 	}
 
     public void SetNormalMode()

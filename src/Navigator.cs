@@ -88,10 +88,12 @@ public class Navigator : MonoBehaviour {
 						z = -z;
 						EnemyList.dots[i].transform.localPosition = new Vector3(x, y, z);
 					} 
+					else Destroy(EnemyList.dots[i]);
 				}
+				else Destroy(EnemyList.dots[i]);
 			} else {
-				// A dot whose enemy slot is now empty is removed; the slot is refilled on the next
-				// Instantiate.
+				// A dot whose enemy slot is now empty, or whose enemy is out of range (above), is
+				// removed; the slot is refilled on the next Instantiate.
 				Destroy(EnemyList.dots[i]);
 			}
 		}

@@ -3,6 +3,7 @@ using UnityEngine;
 public static class RatingManager
 {
     private const string prefsKey = "Rate";
+    private const int launchesBetweenRequests = 3;
 
     public static bool hasPlayedAGame = false;
     public static bool hasRatedThisSession;
@@ -43,7 +44,7 @@ public static class RatingManager
 		if (hasLaunchedEnoughTimes && !hasRatedThisSession)
 		{
 			hasRatedThisSession = true;
-			PlayerPrefs.SetInt(prefsKey, 0);
+			PlayerPrefs.SetInt(prefsKey, launchesBetweenRequests);
 			if(GameObject.FindObjectOfType<MenuController>())
 			{
 				GameObject.FindObjectOfType<MenuController>().lockObject.SetActive(true);

@@ -126,7 +126,7 @@ public class Status : MonoBehaviour
 	{
 		if (LifeTime > 0)
 		{
-			if (Time.time > starttime + LifeTime)
+			if (Time.time > starttime + LifeTime && !dying)
 			{
 				Dead();
 			}

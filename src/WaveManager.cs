@@ -179,7 +179,7 @@ public class WaveManager : MonoBehaviour
                     // that actually spawns.
                     if (spawnerList[(i + currentIndex) % spawnerList.Length].Spawn(waves[waveNum].SpawnBug()))
                     {
-                        currentIndex = (i + currentIndex) % spawnerList.Length;
+                        currentIndex = (i + currentIndex) % spawnerList.Length + 1;
 						if (currentIndex == spawnerList.Length)
 						{
 							currentIndex = 0;

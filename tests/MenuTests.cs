@@ -84,6 +84,7 @@ public class MenuTests
 		Play.Do("wait 3");
 		string screen = Play.Screen();
 		Assert.Contains("WeaponIIMark: UNLOCKED", screen);
+		Assert.False(GameObject.Find("AdColonyManager").transform.Find("VideoLock(Clone)").gameObject.activeSelf);
 		Assert.Matches("WeaponTime: 59:5[0-9]", screen);
 		Assert.DoesNotContain("[WeaponII]", screen);
 		Play.Do("tap Next", "tap ArmorII", "wait 3", "tap Next", "tap Next", "tap Play", "wait 5");

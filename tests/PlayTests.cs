@@ -213,6 +213,10 @@ public class PlayTests
 		Assert.Null(GameObject.Find("ArmorBar2"));
 		Assert.Contains("Rounds: 20", Play.Screen());
 		Assert.Equal(2, EnemyList.dots.Count(d => d != null));
+		int far = System.Array.FindIndex(EnemyList.points, p => p != null);
+		EnemyList.points[far].transform.position = new Vector3(150, 0, 0);
+		Play.Do("wait 0.1");
+		Assert.True(EnemyList.dots[far] == null);
 		Assert.Equal(Color.green.g, GameObject.Find("HPBar").renderer.material.color.g);
 		Play.Do("hold 1100 360 1");
 		string screen = Play.Screen();
@@ -291,7 +295,7 @@ public class PlayTests
 		Assert.Equal(shown + 1, AdMobAndroid.interstitialsShown);
 		Assert.False(Play.Find<MenuController>().lockObject.activeSelf);
 
-		Play.Fresh(("Tutorial", 1), ("Intro", 1), ("Rate", 2));
+		Play.Fresh(("Tutorial", 1), ("Intro", 1), ("Rate", PlayerPrefs.GetInt("Rate")));
 		Play.ToLevel();
 		Play.Do("tap Pause", "tap Quit");
 		Assert.False(AppiraterBase.open);

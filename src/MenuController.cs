@@ -109,7 +109,7 @@ public class MenuController : MonoBehaviour
             {
                 if (FindObjectOfType<MainBasic>() && FindObjectOfType<MainBasic>().noVideosObjInstance &&
                     FindObjectOfType<MainBasic>().noVideosObjInstance.activeSelf)
-                    FindObjectOfType<MainBasic>().noVideosObjInstance.SetActive(false);
+                    FindObjectOfType<MainBasic>().noVideosObjInstance.GetComponent<NoVideosPopup>().Close();
                 else 
                     WeaponPaneBack();
             }
@@ -118,7 +118,7 @@ public class MenuController : MonoBehaviour
                 // Unlike the weapon branch, this does not check that a MainBasic exists.
                 if (FindObjectOfType<MainBasic>().noVideosObjInstance &&
                     FindObjectOfType<MainBasic>().noVideosObjInstance.activeSelf)
-                    FindObjectOfType<MainBasic>().noVideosObjInstance.SetActive(false);
+                    FindObjectOfType<MainBasic>().noVideosObjInstance.GetComponent<NoVideosPopup>().Close();
                 else
 					GeneticPaneBack ();
             }

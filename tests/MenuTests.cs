@@ -74,17 +74,22 @@ public class MenuTests
 		Assert.Equal("aim 1", Play.Find<GunShooter>().aimObject.renderer.material.mainTexture.name);
 	}
 
+	static bool VideoLockShown()
+	{
+		return GameObject.Find("AdColonyManager").transform.Find("VideoLock(Clone)").gameObject.activeSelf;
+	}
+
 	[Fact]
 	public void VideoUnlocksASlotForAnHourAndOfflineShowsTheNoVideosPopup()
 	{
 		Play.Fresh(("Tutorial", 1), ("Intro", 1));
 		Play.Do("wait 4", "tap Play", "tap WeaponII");
 		Assert.Equal(0, Time.timeScale);
-		Assert.True(GameObject.Find("VideoLock(Clone)").activeSelf);
+		Assert.True(VideoLockShown());
 		Play.Do("wait 3");
 		string screen = Play.Screen();
 		Assert.Contains("WeaponIIMark: UNLOCKED", screen);
-		Assert.False(GameObject.Find("AdColonyManager").transform.Find("VideoLock(Clone)").gameObject.activeSelf);
+		Assert.False(VideoLockShown());
 		Assert.Matches("WeaponTime: 59:5[0-9]", screen);
 		Assert.DoesNotContain("[WeaponII]", screen);
 		Play.Do("tap Next", "tap ArmorII", "wait 3", "tap Next", "tap Next", "tap Play", "wait 5");
@@ -100,9 +105,10 @@ public class MenuTests
 		Assert.Contains("NoVideosText", Play.Screen());
 		Play.Do("tap Close");
 		Assert.DoesNotContain("NoVideosText", Play.Screen());
-		Assert.False(GameObject.Find("AdColonyManager").transform.Find("VideoLock(Clone)").gameObject.activeSelf);
+		Assert.False(VideoLockShown());
 		Play.Do("tap GrenadeII", "key Escape");
 		Assert.DoesNotContain("NoVideosText", Play.Screen());
+		Assert.False(VideoLockShown());
 	}
 
 	[Fact]
